@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using WebRequest;
 
 public class OptionUI : BaseSingletonUI<OptionUI>
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using EventSystem;
 
 /// <summary>
 /// Shaving screen HUD: moves the tool with the pad, shows the countdown, running money and the

@@ -1,0 +1,12 @@
+public class Const
+{
+    /// <summary>
+    /// Button log ids, cast to int for SDKManager.AcitonLog.
+    /// </summary>
+    public enum cateBtnClickType
+    {
+        BtnClockIn1 = 1026,
+        BtnClockIn2,
+        BtnTixian,
+    }
+}

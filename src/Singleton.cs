@@ -1,0 +1,19 @@
+/// <summary>
+/// Plain singleton, made on first use.
+/// </summary>
+public class Singleton<T> where T : class, new()
+{
+    static T mInstance;
+
+    public static T instance
+    {
+        get
+        {
+            if (mInstance == null)
+            {
+                mInstance = new T();
+            }
+            return mInstance;
+        }
+    }
+}
