@@ -107,7 +107,7 @@ public class ClockInUI : BaseSingletonUI<ClockInUI>
             {
                 clockData = ConfigData.Config.gameConfig.DailyPunch;
             }
-            if (_index == 1)
+            if (_index == LocalPlayerPrefs.ClockInDays + 1)
             {
                 if (LocalPlayerPrefs.TodayWatchADCount < clockData)
                 {

@@ -17,6 +17,7 @@ public class ConfigData : MonoBehaviourStaticSingleton<ConfigData>
         if (useLocalConfig)
         {
             Config = JsonConvert.DeserializeObject<game_config_Class>(json.text);
+            ConfigLoaded = true;
         }
         else
         {
