@@ -27,22 +27,27 @@ public static class Program
             Scenes.Run(0.05f);
             Scenes.Release(_x, 600);
             Scenes.Run(1f);
+            Console.WriteLine("== sheep on the field: " + Field());
             if (GameManager.Instance.gameState == GameManager.GameState.Complete)
             {
                 Scenes.RunUntil(() => GameObject.Find("ThrowRedPacketUI").transform.GetChild(0).gameObject.activeSelf, 10);
-                Console.WriteLine("== level complete: red-packet panel shown, exit");
-                GameObject.Find("ThrowRedPacketUI").GetComponent<ThrowRedPacketUI>().ClickExit();
-                Scenes.Run(0.5f);
+                Console.WriteLine("== level complete");
             }
         }
         Console.WriteLine("level: " + GameManager.Instance.curLevel);
         Console.WriteLine("target: " + GameObject.Find("Target_3DText").GetComponent<TextMesh>().text);
         Console.WriteLine("money: " + LocalPlayerPrefs.CurMoney.ToString("f2"));
+        Console.WriteLine("sheep on the field: " + Field());
+        _server.Stop();
+        return 0;
+    }
+
+    /// <summary>The numbers on the sheep's labels.</summary>
+    static string Field()
+    {
         string _sheep = "";
         foreach (Transform _label in GameObject.Find("SheepNum").transform)
             if (_label.gameObject.activeSelf) _sheep += _label.GetComponent<UnityEngine.UI.Text>().text + " ";
-        Console.WriteLine("sheep on the field: " + _sheep);
-        _server.Stop();
-        return 0;
+        return _sheep;
     }
 }

@@ -184,7 +184,7 @@ public static class Scenes
             _mesh.uv[i] = new Vector2(i % 9 / 9f, i / 9 / 9f);
         }
         _wool.AddComponent<Renderer>();
-        _wool.AddComponent<BoxCollider>().size = new Vector3(2, 2, 0.1f);
+        _wool.AddComponent<BoxCollider>().size = new Vector3(2.2f, 2.2f, 0.1f);
         var _coins = new ParticleSystem[5];
         for (int i = 0; i < 5; i++)
         {

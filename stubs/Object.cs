@@ -59,10 +59,10 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Destroys a GameObject (or a component's GameObject) at the end of the frame.</summary>
+        /// <summary>Destroys a GameObject at the end of the frame (the scripts destroy no single component).</summary>
         public static void Destroy(Object obj)
         {
-            UnityPlayer.sToDestroy.Add(obj as GameObject ?? (obj as Component).gameObject);
+            UnityPlayer.sToDestroy.Add((GameObject)obj);
         }
 
         public static void DontDestroyOnLoad(Object target)
