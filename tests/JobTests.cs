@@ -463,7 +463,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J12_LuckyDraw_RoundCountdown_VideoCounts_NewRoundResets()
+    public void J12_LuckyDraw_RoundCountdown_VideoCounts_GuideOnceADay_NewRoundResets()
     {
         Start();
         var _ui = Ui<LucyDrawUI>();
@@ -491,11 +491,12 @@ public class JobTests
         Assert.False(Shown("LucyDrawUI/Root/Teach"));
         LucyDrawUI.Hide();
         var _data = JObject.Parse(LocalPlayerPrefs.DrawData);
-        _data["kaiJiangTime"] = DateTime.Now.AddHours(-24).Ticks.ToString();
+        _data["kaiJiangTime"] = _data["loginTime"] = DateTime.Now.AddHours(-24).Ticks.ToString();
         LocalPlayerPrefs.DrawData = _data.ToString();
         _ui.ShowUI();
         Scenes.Run(0.1f);
         Assert.Equal("已参与次数：0", TextOf("LucyDrawUI/Root/Btns/Btn2/Text_PriNum"));
+        Assert.True(Shown("LucyDrawUI/Root/Teach"));
     }
 
     [Fact]
