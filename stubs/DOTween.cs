@@ -10,7 +10,7 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public enum Ease { Unset, Linear, InCirc, OutCirc, OutQuad }
+    public enum Ease { Linear, InCirc, OutCirc, OutQuad }
 
     public abstract class Tween
     {

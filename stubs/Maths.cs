@@ -11,7 +11,6 @@ namespace UnityEngine
         public Vector2(float x, float y) { this.x = x; this.y = y; }
         public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
         public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
-        public override string ToString() { return $"({x:F2}, {y:F2})"; }
     }
 
     public struct Vector3
@@ -38,7 +37,6 @@ namespace UnityEngine
         public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
         public override bool Equals(object o) { return o is Vector3 _v && this == _v; }
         public override int GetHashCode() { return x.GetHashCode() ^ y.GetHashCode() << 2 ^ z.GetHashCode() >> 2; }
-        public override string ToString() { return $"({x:F2}, {y:F2}, {z:F2})"; }
     }
 
     /// <summary>Euler angles turn Z, then X, then Y, in degrees, as Unity's do.</summary>
@@ -97,7 +95,6 @@ namespace UnityEngine
         public static bool operator !=(Color x, Color y) { return !(x == y); }
         public override bool Equals(object o) { return o is Color _c && this == _c; }
         public override int GetHashCode() { return r.GetHashCode() ^ g.GetHashCode() ^ b.GetHashCode(); }
-        public override string ToString() { return $"RGBA({r:F3}, {g:F3}, {b:F3}, {a:F3})"; }
     }
 
     public static class ColorUtility
@@ -182,9 +179,7 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { sPrefs[key] = value; }
         public static void SetFloat(string key, float value) { sPrefs[key] = value; }
         public static void SetString(string key, string value) { sPrefs[key] = value; }
-        public static bool HasKey(string key) { return sPrefs.ContainsKey(key); }
         public static void DeleteAll() { sPrefs.Clear(); }
-        public static void Save() { }
     }
 
     public static class Resources
