@@ -19,7 +19,7 @@ public class ClockInUI : BaseSingletonUI<ClockInUI>
             LocalPlayerPrefs.LogInTime = DateTime.Now.Ticks;
         }
         
-        if((new TimeSpan(DateTime.Now.Ticks - LocalPlayerPrefs.LogInTime)).Days > 0)
+        if(new DateTime(LocalPlayerPrefs.LogInTime).Date != DateTime.Now.Date)
         {
             LocalPlayerPrefs.LogInTime = DateTime.Now.Ticks;
             LocalPlayerPrefs.TodayWatchADCount = 0;

@@ -44,8 +44,7 @@ public class DrawalUI : BaseSingletonUI<DrawalUI>
     {
         if (LocalPlayerPrefs.WeChatOpenID != "")
             return;
-        SDKManager.LoginWeChat();
-        mBindText.text = "已绑定";
+        SDKManager.LoginWeChat(() => mBindText.text = LocalPlayerPrefs.WeChatOpenID != "" ? "已绑定" : "去绑定");
     }
 
     //签到按钮 显示签到界面
@@ -128,7 +127,7 @@ public class DrawalUI : BaseSingletonUI<DrawalUI>
         conditionRedPackText.text = $"红包：{dailyWatchAD}/ {dailyRedPacket}";
         conditionRedPackProgress.fillAmount = dailyWatchAD / dailyRedPacket;
 
-        mCanTiXian = conditionRedPackProgress.fillAmount >= 1 && (nowClockInDay / NeedClockInDay) == 1;
+        mCanTiXian = conditionRedPackProgress.fillAmount >= 1 && nowClockInDay >= NeedClockInDay;
         mCurSelectBtn = _index;
     }
 
@@ -169,9 +168,9 @@ public class DrawalUI : BaseSingletonUI<DrawalUI>
 
     public static DateTime dtVal2Bcd(ulong dtVal)
     {
-        DateTime dt = new DateTime(1970, 1, 1);//用DataTime构造函数设置基准时间
+        DateTime dt = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);//用DataTime构造函数设置基准时间
         dt = dt.AddSeconds(dtVal);//在时间基准上加上时间表示
-        return dt;
+        return dt.ToLocalTime();
     }
 
     //申请提现按钮

@@ -40,7 +40,7 @@ public class GameManager : MonoBehaviourSingleton<GameManager>
     }
 
     /// <summary>
-    /// levelData[_level] must exist; a level past the list end throws here.
+    /// Past the end of levelData the last level repeats.
     /// </summary>
     void SetLevel(int _level)
     {
@@ -51,8 +51,9 @@ public class GameManager : MonoBehaviourSingleton<GameManager>
             MainUI.RefreshLevelProgress();
         }
         // maxNum is taken as a power of two: maxNum 64 gives mPower 6, so throws range 2 to 64.
-        mPower = (int)Mathf.Log(levelData[curLevel].maxNum, 2f);
-        mTarget = levelData[curLevel].target;
+        Level _levelData = levelData[Mathf.Min(curLevel, levelData.Count - 1)];
+        mPower = (int)Mathf.Log(_levelData.maxNum, 2f);
+        mTarget = _levelData.target;
         mTargetText.text = mTarget.ToString();
         DoorAni(false);
         mCompleteCol.SetActive(false);
@@ -71,8 +72,9 @@ public class GameManager : MonoBehaviourSingleton<GameManager>
 
     public float GetMoney()
     {
-        float _min = levelData[curLevel].RedPacketMin;
-        float _max = levelData[curLevel].RedPacketMax;
+        Level _levelData = levelData[Mathf.Min(curLevel, levelData.Count - 1)];
+        float _min = _levelData.RedPacketMin;
+        float _max = _levelData.RedPacketMax;
         return Random.Range(_min, _max);
     }
 

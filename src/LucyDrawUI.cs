@@ -58,9 +58,8 @@ public class LucyDrawUI : BaseSingletonUI<LucyDrawUI>
                 mData.watchCount = new List<int>(new int[4]);
             }
         }
-        // The tutorial comes back after more than a full day since the last reset, not at
-        // midnight.
-        if (new TimeSpan(DateTime.Now.Ticks - long.Parse(mData.loginTime)).Days > 0)
+        // The tutorial comes back on a new day.
+        if (new DateTime(long.Parse(mData.loginTime)).Date != DateTime.Now.Date)
         {
             mData.loginTime = DateTime.Now.Ticks.ToString();
             mData.todayTeach = false;

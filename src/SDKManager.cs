@@ -56,9 +56,13 @@ public static class SDKManager
         Call("ShowVideo", (_args) => _watched(bool.Parse(_args[0])));
     }
 
-    public static void LoginWeChat()
+    public static void LoginWeChat(Action _callBack)
     {
-        Call("LoginWeChat", (_args) => LocalPlayerPrefs.WeChatOpenID = _args[0]);
+        Call("LoginWeChat", (_args) =>
+        {
+            LocalPlayerPrefs.WeChatOpenID = _args[0];
+            _callBack();
+        });
     }
 
     public static void WeChatShare()

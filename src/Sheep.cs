@@ -355,7 +355,7 @@ public class Sheep : MonoBehaviour
                 return;
             }
             var tarSheep = collision.collider.GetComponent<Sheep>();
-            if (tarSheep.mState == SheepState.Combine || mState == SheepState.End)
+            if (tarSheep.mState == SheepState.Combine || tarSheep.mState == SheepState.End)
             {
                 return;
             }

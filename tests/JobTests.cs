@@ -170,6 +170,11 @@ public class JobTests
         Assert.Equal(1, LocalPlayerPrefs.HighestLevel);
         Assert.Equal("1/1024", TextOf("MainUI/Root/LevelProgress/Fill/Text_level"));
         Assert.Equal(1 / 1024f, Find("MainUI/Root/LevelProgress/Fill").GetComponent<Image>().fillAmount, 5);
+
+        var _last = ConfigData.Config.level[ConfigData.Config.level.Count - 1];
+        while (GameManager.Instance.curLevel < ConfigData.Config.level.Count) GameManager.Instance.LevelUp();
+        Assert.Equal(_last.target.ToString(), _target.text);
+        Assert.InRange(GameManager.Instance.GetMoney(), _last.RedPacketMin, _last.RedPacketMax);
     }
 
     [Fact]
@@ -372,7 +377,7 @@ public class JobTests
         _ui.ClickBtn(2);
         Assert.Equal("请明天再打卡;", Toasts());
 
-        LocalPlayerPrefs.LogInTime = DateTime.Now.AddDays(-1).AddMinutes(-1).Ticks;
+        LocalPlayerPrefs.LogInTime = DateTime.Today.AddMinutes(-1).Ticks;
         _ui.ShowUI();
         Assert.Equal("今天已收集0个通关红包", TextOf("ClockInUI/Root/Text_TodayAD"));
         _ui.ClickBtn(2);
@@ -395,7 +400,7 @@ public class JobTests
         Start(0, () =>
         {
             LocalPlayerPrefs.CurMoney = 1;
-            LocalPlayerPrefs.ClockInDays = 1;
+            LocalPlayerPrefs.ClockInDays = 2;
             LocalPlayerPrefs.TodayWatchADCount = 1;
         });
         var _ui = Ui<DrawalUI>();
@@ -427,7 +432,7 @@ public class JobTests
         Assert.True(Find("DrawalUI/Root/MoneyBtns/Btn1").GetComponent<Button>().interactable);
         Assert.Equal("连续5天领取3个过关红包", TextOf("DrawalUI/Root/TiaoJian/Text_ClockDay"));
 
-        SDKBridge.Records.Insert(0, new[] { 2, 100, 1767225600 });
+        SDKBridge.Records.Insert(0, new[] { 2, 100, 1767268800 });
         _ui.ClickTiXianRecord();
         Scenes.Run(0.1f);
         var _content = Find("DrawalUI/Root/Records/Content");
@@ -491,7 +496,8 @@ public class JobTests
         Assert.False(Shown("LucyDrawUI/Root/Teach"));
         LucyDrawUI.Hide();
         var _data = JObject.Parse(LocalPlayerPrefs.DrawData);
-        _data["kaiJiangTime"] = _data["loginTime"] = DateTime.Now.AddHours(-24).Ticks.ToString();
+        _data["kaiJiangTime"] = DateTime.Now.AddHours(-24).Ticks.ToString();
+        _data["loginTime"] = DateTime.Today.AddMinutes(-1).Ticks.ToString();
         LocalPlayerPrefs.DrawData = _data.ToString();
         _ui.ShowUI();
         Scenes.Run(0.1f);
