@@ -8,14 +8,14 @@ using Xunit;
 using static TestGame;
 
 /// <summary>
-/// One test a job of shared/jobs.md, then the rules and error paths they rest on; each from a fresh start.
+/// The game's features through its two scenes, then the rules and error paths they rest on; each from a fresh start.
 /// </summary>
-public class JobTests
+public class GameTests
 {
     static Color ColorOf(int _num) { return (Color)SheepManager.GetNumColor_Scale(_num)[0]; }
 
     [Fact]
-    public void J1_Loading_FillsTheBar_LogsIn_ThenOpensGameScene()
+    public void Loading_FillsTheBar_LogsIn_ThenOpensGameScene()
     {
         Reset();
         SceneManager.LoadScene("Loading");
@@ -33,7 +33,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J1_ConfigServerDown_StaysOnLoadingAndLogsTheError()
+    public void ConfigServerDown_StaysOnLoadingAndLogsTheError()
     {
         Reset();
         WebRequest.ServerUrl = DeadUrl();
@@ -46,7 +46,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J2_Config_FromTheServer_OrFromItsOwnJsonWithNoServer()
+    public void Config_FromTheServer_OrFromItsOwnJsonWithNoServer()
     {
         Start();
         AssertConfig();
@@ -66,7 +66,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J3_PadAimsMovesTheThrower_AndThrowsTheShownNumber()
+    public void PadAimsMovesTheThrower_AndThrowsTheShownNumber()
     {
         Start();
         GameManager.Instance.LevelUp();
@@ -92,7 +92,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J3_NoThrow_OnAReleaseWithoutPress_OrWhileNoLevelPlays()
+    public void NoThrow_OnAReleaseWithoutPress_OrWhileNoLevelPlays()
     {
         Start();
         Scenes.Release(540, 600);
@@ -108,7 +108,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J4_ThrownSheepRollsAndIdles_EqualNumbersMergeWithEffect()
+    public void ThrownSheepRollsAndIdles_EqualNumbersMergeWithEffect()
     {
         Start();
         GameManager.Instance.LevelUp();
@@ -132,7 +132,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J4_UnequalNumbersDoNotMerge()
+    public void UnequalNumbersDoNotMerge()
     {
         Start();
         GameManager.Instance.LevelUp();
@@ -146,7 +146,7 @@ public class JobTests
     [Theory]
     [InlineData(0)]
     [InlineData(1)]
-    public void J5_TargetReached_DoorOpensSheepRunsOut_ThenPanelOrNextLevel(int _whitePack)
+    public void TargetReached_DoorOpensSheepRunsOut_ThenPanelOrNextLevel(int _whitePack)
     {
         Start(_whitePack);
         Throw(2, 0);
@@ -178,7 +178,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J6_IdleSheepInTheRiver_Lose_ContinueWithVideo_OrSkipToLevel0()
+    public void IdleSheepInTheRiver_Lose_ContinueWithVideo_OrSkipToLevel0()
     {
         Start();
         GameManager.Instance.LevelUp();
@@ -208,7 +208,7 @@ public class JobTests
     [Theory]
     [InlineData(false)]
     [InlineData(true)]
-    public void J7_RedPacket_VideoThenSingleOrDoubleClaim_OpensShaving(bool _double)
+    public void RedPacket_VideoThenSingleOrDoubleClaim_OpensShaving(bool _double)
     {
         Start();
         CompleteLevel(1, 8);
@@ -230,7 +230,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J7_RedPacket_VideoNotWatched_NothingAdded_ExitGoesToTheNextLevel()
+    public void RedPacket_VideoNotWatched_NothingAdded_ExitGoesToTheNextLevel()
     {
         Start();
         CompleteLevel(1, 8);
@@ -251,7 +251,7 @@ public class JobTests
     [Theory]
     [InlineData(0)]
     [InlineData(1)]
-    public void J8_FlyingRedPacket_OnAMerge_NeverInWhitePackage_HiddenOnComplete(int _whitePack)
+    public void FlyingRedPacket_OnAMerge_NeverInWhitePackage_HiddenOnComplete(int _whitePack)
     {
         Start(_whitePack);
         ConfigData.Config.gameConfig.SynRedPacket = 100;
@@ -282,7 +282,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J9_Shaving_GuideThenTouchesShaveTheWool_CoinsPay_WatchCredits()
+    public void Shaving_GuideThenTouchesShaveTheWool_CoinsPay_WatchCredits()
     {
         Start();
         CompleteLevel(1, 8);
@@ -337,7 +337,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J9_Shaving_EndsOnTime_VideoNotWatchedKeepsThePanel_SkipCreditsNothing()
+    public void Shaving_EndsOnTime_VideoNotWatchedKeepsThePanel_SkipCreditsNothing()
     {
         Start(0, () => LocalPlayerPrefs.FirstPlayShavingScene = false);
         CompleteLevel(1, 8);
@@ -360,7 +360,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J10_CheckIn_Day1_ThenDay2AfterANewDay()
+    public void CheckIn_Day1_ThenDay2AfterANewDay()
     {
         Start();
         var _ui = Ui<ClockInUI>();
@@ -395,7 +395,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J11_Withdrawal_BindThenWithdrawTheNextTier_Records()
+    public void Withdrawal_BindThenWithdrawTheNextTier_Records()
     {
         Start(0, () =>
         {
@@ -443,7 +443,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J11_Withdrawal_ConditionsNotMet_NotBound_SdkRefuses()
+    public void Withdrawal_ConditionsNotMet_NotBound_SdkRefuses()
     {
         Start();
         var _ui = Ui<DrawalUI>();
@@ -468,7 +468,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J12_LuckyDraw_RoundCountdown_VideoCounts_GuideOnceADay_NewRoundResets()
+    public void LuckyDraw_RoundCountdown_VideoCounts_GuideOnceADay_NewRoundResets()
     {
         Start();
         var _ui = Ui<LucyDrawUI>();
@@ -506,7 +506,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J13_Options_CodeKept_MuteAndUnmute_Share_Invite_Banner()
+    public void Options_CodeKept_MuteAndUnmute_Share_Invite_Banner()
     {
         Start(0, () => LocalPlayerPrefs.CurMoney = 1.5f);
         Ui<MainUI>().ShowOptionUI();
@@ -539,7 +539,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J14_MainScreen_MoneyAndLevelBar_OpensCheckInOptionsDraw()
+    public void MainScreen_MoneyAndLevelBar_OpensCheckInOptionsDraw()
     {
         Start(0, () =>
         {
@@ -560,7 +560,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J15_ThrowGuide_TwoLockedPagesOnTheFirstStartOnly()
+    public void ThrowGuide_TwoLockedPagesOnTheFirstStartOnly()
     {
         Start();
         Assert.True(Shown("UI/ThrowSceneGuide/Teach1"));
@@ -582,7 +582,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J16_SdkAnswerReachesTheWaitingCallback_AMissingMethodGivesMinusOne()
+    public void SdkAnswerReachesTheWaitingCallback_AMissingMethodGivesMinusOne()
     {
         Start();
         bool? _watched = null;
@@ -594,7 +594,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J17_SceneHelpers_LogBanner_HideInWhitePackage_EffectAndToastHide()
+    public void SceneHelpers_LogBanner_HideInWhitePackage_EffectAndToastHide()
     {
         Start(1);
         Assert.False(Shown("MainUI/Root/Btn_Draw"));
