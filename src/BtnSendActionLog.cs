@@ -13,6 +13,6 @@ public class BtnSendActionLog : MonoBehaviour
 
     void OnClick()
     {
-        SDKManager.AcitonLog(id);
+        SDKManager.ActionLog(id);
     }
 }

@@ -84,7 +84,7 @@ public class ClockInUI : BaseSingletonUI<ClockInUI>
     public override void ShowUI()
     {
         base.ShowUI();
-        SDKManager.AcitonLog((int)Const.cateBtnClickType.BtnClockIn1);
+        SDKManager.ActionLog((int)Const.cateBtnClickType.BtnClockIn1);
         RefreshUI();
     }
 
@@ -117,7 +117,7 @@ public class ClockInUI : BaseSingletonUI<ClockInUI>
                 {
                     clockSucc = true;
                     SetBtnClockIn(_index-1, true, true);
-                    SDKManager.AcitonLog((int)Const.cateBtnClickType.BtnClockIn2, LocalPlayerPrefs.ClockInDays.ToString());
+                    SDKManager.ActionLog((int)Const.cateBtnClickType.BtnClockIn2, LocalPlayerPrefs.ClockInDays.ToString());
                     LocalPlayerPrefs.ClockInDays++;
 
                     LocalPlayerPrefs.TodayClockIn = true;

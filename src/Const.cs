@@ -1,7 +1,7 @@
 public class Const
 {
     /// <summary>
-    /// Button log ids, cast to int for SDKManager.AcitonLog.
+    /// Button log ids, cast to int for SDKManager.ActionLog.
     /// </summary>
     public enum cateBtnClickType
     {

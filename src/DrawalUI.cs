@@ -155,7 +155,7 @@ public class DrawalUI : BaseSingletonUI<DrawalUI>
                 record.localScale = Vector3.one;
                 Text recordTime = record.Find("Time").GetComponent<Text>();
                 Text recordMoney = record.Find("Money").GetComponent<Text>();
-                var date = dtVal2Bcd((ulong)item[2]);
+                var date = UnixTimeToDateTime((ulong)item[2]);
                 recordTime.text = $"申请时间：{date.Year}-{date.Month}-{date.Day}";
                 int money = item[1];
 
@@ -166,7 +166,7 @@ public class DrawalUI : BaseSingletonUI<DrawalUI>
         });
     }
 
-    public static DateTime dtVal2Bcd(ulong dtVal)
+    public static DateTime UnixTimeToDateTime(ulong dtVal)
     {
         DateTime dt = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);//用DataTime构造函数设置基准时间
         dt = dt.AddSeconds(dtVal);//在时间基准上加上时间表示
@@ -230,7 +230,7 @@ public class DrawalUI : BaseSingletonUI<DrawalUI>
                 }
 
             //日志：提现的金额
-            SDKManager.AcitonLog((int)Const.cateBtnClickType.BtnTixian, (money / 100f).ToString());
+            SDKManager.ActionLog((int)Const.cateBtnClickType.BtnTixian, (money / 100f).ToString());
 
             //本地记录减少提现的金额
             LocalPlayerPrefs.CurMoney -= money / 100f;

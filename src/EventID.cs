@@ -1,5 +1,5 @@
 /// <summary>
-/// Log ids for SDKManager.AcitonLog.
+/// Log ids for SDKManager.ActionLog.
 /// </summary>
 public static class EventID
 {

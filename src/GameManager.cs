@@ -28,7 +28,7 @@ public class GameManager : MonoBehaviourSingleton<GameManager>
 
     void Start()
     {
-        SDKManager.AcitonLog(2001);
+        SDKManager.ActionLog(2001);
         levelData = ConfigData.Config.level;
         mTargetText = GameObject.Find("Target_3DText").GetComponent<TextMesh>();
         mDoor = GameObject.Find("Door").transform;
@@ -151,7 +151,7 @@ public class GameManager : MonoBehaviourSingleton<GameManager>
     {
         //活动需求，在升级前向服务器发送当前等级，反馈玩家玩到了哪个等级
         Debug.LogError(curLevel);
-        SDKManager.AcitonLog(3000, curLevel.ToString());
+        SDKManager.ActionLog(3000, curLevel.ToString());
         curLevel++;
         SheepManager.SetSheepStatePlaying();
         SetLevel(curLevel);

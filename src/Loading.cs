@@ -27,7 +27,7 @@ public class Loading : MonoBehaviour
         mLoading = SceneManager.LoadSceneAsync("GameScene", LoadSceneMode.Single);
         mLoading.allowSceneActivation = false;
         SDKManager.Login();
-        AcitonLog(3004);
+        ActionLog(3004);
     }
 
     void Update()
@@ -64,6 +64,6 @@ public class Loading : MonoBehaviour
     void Jump()
     {
         mLoading.allowSceneActivation = true;
-        AcitonLog(3005);
+        ActionLog(3005);
     }
 }

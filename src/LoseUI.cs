@@ -6,7 +6,7 @@ public class LoseUI : BaseSingletonUI<LoseUI>
     public override void ShowUI()
     {
         base.ShowUI();
-        SDKManager.AcitonLog(2014);
+        SDKManager.ActionLog(2014);
     }
 
     /// <summary>
@@ -14,7 +14,7 @@ public class LoseUI : BaseSingletonUI<LoseUI>
     /// </summary>
     public void ClickContinueGame()
     {
-        SDKManager.AcitonLog(1024);
+        SDKManager.ActionLog(1024);
         SDKManager.ShowVideo((bool _status) =>
         {
             if (_status)
@@ -33,7 +33,7 @@ public class LoseUI : BaseSingletonUI<LoseUI>
     public void ClickSkip()
     {
         GameManager.Instance.PlayLevel_0();
-        SDKManager.AcitonLog(1025);//记录点击次数
+        SDKManager.ActionLog(1025);//记录点击次数
         LoseUI.Hide();
     }
 }

@@ -37,7 +37,7 @@ public class LucyDrawUI : BaseSingletonUI<LucyDrawUI>
     {
         base.ShowUI();
         
-        AcitonLog(2004);
+        ActionLog(2004);
         // First use writes four zero counters so the deserialize below always yields a usable
         // list.
         if (LocalPlayerPrefs.DrawData == "{}")
@@ -116,7 +116,7 @@ public class LucyDrawUI : BaseSingletonUI<LucyDrawUI>
 
     public void WatchAD(int _index)
     {
-        SDKManager.AcitonLog(1023);
+        SDKManager.ActionLog(1023);
         SDKManager.ShowVideo((bool _status) =>
         {
             if (_status)

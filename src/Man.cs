@@ -75,10 +75,10 @@ public class Man : MonoBehaviourSingleton<Man>
         transform.position = mManPos;
         isDown = false;
         throwing = true;
-        yield return StartCoroutine(PlayThroAni(_x));
+        yield return StartCoroutine(PlayThrowAni(_x));
     }
 
-    IEnumerator PlayThroAni(float _x)
+    IEnumerator PlayThrowAni(float _x)
     {
         SoundManager.PlaySound(SoundManager.Shot);
         bool _finished = false;

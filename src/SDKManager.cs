@@ -36,9 +36,9 @@ public static class SDKManager
         WebStaticData.roleID = AndroidUnityMessege.SendReturn<int>("Login");
     }
 
-    public static void AcitonLog(int _id, string _arg = "")
+    public static void ActionLog(int _id, string _arg = "")
     {
-        AndroidUnityMessege.Send("AcitonLog", _id, _arg);
+        AndroidUnityMessege.Send("ActionLog", _id, _arg);
     }
 
     public static void ShowBanner()

@@ -15,7 +15,7 @@ public class ShavingScene : MonoBehaviourSingleton<ShavingScene>
 
     public void Show(Color _color)
     {
-        SDKManager.AcitonLog(EventID.Act_009_in);
+        SDKManager.ActionLog(EventID.Act_009_in);
 
         if (LocalPlayerPrefs.FirstPlayShavingScene)
         {
@@ -100,7 +100,7 @@ public class ShavingScene : MonoBehaviourSingleton<ShavingScene>
             mTime = 0;
             ShavingGameUI.SetTime(mTime);
             ShavingGameUI.ShowHideGetMoneyTrans(true, mCurMoney);
-            SDKManager.AcitonLog(EventID.Act_019_1, GameManager.Instance.curLevel.ToString());
+            SDKManager.ActionLog(EventID.Act_019_1, GameManager.Instance.curLevel.ToString());
         }
         else
         {

@@ -14,7 +14,7 @@ public class Sheep : MonoBehaviour
     Animator mTor;
     SphereCollider mCol;
     Material mMat;
-    Text mNumTex;
+    Text mNumText;
     Vector3 mPrePos;
     Vector3 mAngles;
     Transform mTrans;
@@ -43,7 +43,7 @@ public class Sheep : MonoBehaviour
         mSheepTextTrans = Instantiate(mSheepTextTrans);
         mSheepTextTrans.SetParent(UIManager.GetSheepNumTrans());
         mSheepTextTrans.localScale = Vector3.one;
-        mNumTex = mSheepTextTrans.GetComponent<Text>();
+        mNumText = mSheepTextTrans.GetComponent<Text>();
 
         // Touching the instance forces SheepManager to be built (filling the pool) before Recycle
         // hands this sheep to it.
@@ -76,11 +76,11 @@ public class Sheep : MonoBehaviour
                     mSheepTextTrans.SetActive(true);
                 }
                 mPrePos = mTrans.position;
-                var trans = mTrans.position;
+                var pos = mTrans.position;
                 // Offset 0.3 above the sheep so the number sits over its body.
-                trans.y += 0.3f;
-                trans = UIManager.ConvertToUIPoint(trans);
-                mSheepTextTrans.position = trans;
+                pos.y += 0.3f;
+                pos = UIManager.ConvertToUIPoint(pos);
+                mSheepTextTrans.position = pos;
             }
         }
         else
@@ -171,7 +171,7 @@ public class Sheep : MonoBehaviour
 
     public void Show(int _num, float _x)
     {
-        SDKManager.AcitonLog(EventID.Act_001_Jump_in);
+        SDKManager.ActionLog(EventID.Act_001_Jump_in);
 
         mState = SheepState.ShowUp;
         gameObject.SetActive(true);
@@ -193,7 +193,7 @@ public class Sheep : MonoBehaviour
         {
             mSheepTextTrans.gameObject.SetActive(true);
         }
-        mNumTex.text = _num.ToString();
+        mNumText.text = _num.ToString();
         mNum = _num;
         // The game manager is notified of every new number, including merges.
         GameManager.Instance.CheckNum(_num, this);
@@ -210,7 +210,7 @@ public class Sheep : MonoBehaviour
         }
         
         mTrans.localScale = Vector3.one * scale;
-        mNumTex.color = (Color)obj[2];
+        mNumText.color = (Color)obj[2];
         // The label grows with the sheep, e.g. scale 0.5 gives label scale 1.0.
         mSheepTextTrans.localScale = Vector3.one * (scale + 0.5f);
     }
@@ -313,13 +313,12 @@ public class Sheep : MonoBehaviour
         {
             second = 2f;
         }
-        // Despite its name this value is handed to DOMove as the duration: for example, a distance
-        // of 4 gives 4/2 = 2 seconds.
-        var speed = dis / second;
+        // For example, a distance of 4 gives a walk of 4/2 = 2 seconds.
+        var duration = dis / second;
         mRig.angularVelocity = Vector3.zero;
         mRig.velocity = Vector3.zero;
         Sequence moveSeq = DOTween.Sequence();
-        moveSeq.Append(mTrans.DOMove(moveToPos, speed).SetEase(Ease.Linear));
+        moveSeq.Append(mTrans.DOMove(moveToPos, duration).SetEase(Ease.Linear));
         // The turn to face away runs alongside the first move rather than after it.
         moveSeq.Insert(0, mTrans.DORotate(new Vector3(0, 180, 0), 0.3f).SetEase(Ease.Linear));
         moveSeq.Append(mTrans.DOMove(movetoPos2, 0.8f).SetEase(Ease.Linear));

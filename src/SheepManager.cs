@@ -80,12 +80,12 @@ public class SheepManager : Singleton<SheepManager>
 
     public static List<Sheep> GetSheepInSceneList()
     {
-        List<Sheep> way = new List<Sheep>();
+        List<Sheep> sheepList = new List<Sheep>();
         foreach (Transform trans in instance.mSheepInScene)
         {
-            way.Add(trans.GetComponent<Sheep>());
+            sheepList.Add(trans.GetComponent<Sheep>());
         }
-        return way;
+        return sheepList;
     }
 
     public static void RecycleSheepsInScene()
@@ -173,8 +173,8 @@ public class SheepManager : Singleton<SheepManager>
         Color _color = Color.white;
         // If parsing fails the colour stays white.
         ColorUtility.TryParseHtmlString("#" + color, out _color);
-        Color textColor_ = Color.white;
-        ColorUtility.TryParseHtmlString("#" + textColor, out textColor_);
-        return new object[] { _color, scale, textColor_ };
+        Color _textColor = Color.white;
+        ColorUtility.TryParseHtmlString("#" + textColor, out _textColor);
+        return new object[] { _color, scale, _textColor };
     }
 }

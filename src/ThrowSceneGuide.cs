@@ -17,7 +17,7 @@ public class ThrowSceneGuide : MonoBehaviourSingleton<ThrowSceneGuide>
         }
         teach1.enabled = false;
         teach2.enabled = false;
-        SDKManager.AcitonLog(EventID.Act_009);
+        SDKManager.ActionLog(EventID.Act_009);
     }
 
     public static void Show()

@@ -8,7 +8,7 @@ public class UIManager : MonoBehaviour
     Transform root;
     static UIManager mIns;
     Camera mUICam;
-    Camera mMianCam;
+    Camera mMainCam;
     public Transform SheepNum;
 
     private void Awake()
@@ -19,7 +19,7 @@ public class UIManager : MonoBehaviour
     private void Start()
     {
         mUICam = transform.Find("UICamera").GetComponent<Camera>();
-        mMianCam = Camera.main;
+        mMainCam = Camera.main;
         SheepNum =  transform.Find("SheepNum");
     }
 
@@ -27,14 +27,14 @@ public class UIManager : MonoBehaviour
     {
         // World point goes to screen through the main camera, then into UI space through the UI
         // camera, with z flattened to 0.
-        var pos =mIns.mMianCam.WorldToScreenPoint(_worldPos);
+        var pos =mIns.mMainCam.WorldToScreenPoint(_worldPos);
         pos = mIns.mUICam.ScreenToWorldPoint(pos);
         pos.z = 0;
         return pos;
     }
     public static Vector3 ConvertToWorldPoint(Vector3 _screenPos)
     {
-        return mIns.mMianCam.ScreenToWorldPoint(_screenPos);
+        return mIns.mMainCam.ScreenToWorldPoint(_screenPos);
     }
     public static Vector3 ConvertScreenToUIPoint(Vector3 _screenPos)
     {

@@ -58,15 +58,15 @@ public class Wool : MonoBehaviour
 
     public float GetPercent()
     {
-        int havShaved = 0;
+        int shavedCount = 0;
         foreach (var v in mIsShaved)
         {
             if (v > 0)
             {
-                havShaved++;
+                shavedCount++;
             }
         }
-        return havShaved / (float)mIsShaved.Length;
+        return shavedCount / (float)mIsShaved.Length;
     }
 
     void Update()
@@ -83,7 +83,7 @@ public class Wool : MonoBehaviour
     }
     private void LateUpdate()
     {
-        CaculateColor();
+        CalculateColor();
     }
 
     void HitVertex()
@@ -110,7 +110,7 @@ public class Wool : MonoBehaviour
     /// Runs in LateUpdate so hits from this frame's Update are painted and then applied with one
     /// texture upload.
     /// </summary>
-    void CaculateColor()
+    void CalculateColor()
     {
         var hasValue = false;
         for (int index = 0; index < mIsShaved.Length; index++)

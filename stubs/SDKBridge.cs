@@ -13,7 +13,7 @@ namespace com.jaltevo.MiniGameSheep
         /// <summary>What a test says: the next videos are skipped; withdrawals are refused.</summary>
         public static bool SkipVideo, RefuseTiXian;
         public static bool BannerShown;
-        /// <summary>Every AcitonLog call, as "id:arg".</summary>
+        /// <summary>Every ActionLog call, as "id:arg".</summary>
         public static List<string> Logs = new List<string>();
         /// <summary>Withdrawals, each [id, fen, unix seconds].</summary>
         public static List<int[]> Records = new List<int[]>();
@@ -35,10 +35,10 @@ namespace com.jaltevo.MiniGameSheep
 
         public static int Login() { Print("Login " + RoleID); return RoleID; }
 
-        public static void AcitonLog(int id, string arg)
+        public static void ActionLog(int id, string arg)
         {
             Logs.Add(id + ":" + arg);
-            Print("AcitonLog " + id + " " + arg);
+            Print("ActionLog " + id + " " + arg);
         }
 
         public static void ShowBanner() { BannerShown = true; Print("ShowBanner"); }
