@@ -67,15 +67,13 @@ public class ClockInUI : BaseSingletonUI<ClockInUI>
         Transform item = mBtns.GetChild(_index)
             .Find("Image_RedPack");
 
-        string redPackString;
         switch(_index)
         {
             case 4:
             case 9:
             case 19:
             case 29:
-                redPackString = item.GetComponentInChildren<Text>().text;
-                return redPackString;
+                return item.GetComponentInChildren<Text>().text;
             default:
                 return "";
         }

@@ -85,13 +85,12 @@ public class DrawalUI : BaseSingletonUI<DrawalUI>
             return;
         }
 
-        Transform bar = mTixianTiaoJian;
-        bar.SetActive(true);
-        Text conditionUserClockIn = bar.Find("Text_ClockDay")
+        mTixianTiaoJian.SetActive(true);
+        Text conditionUserClockIn = mTixianTiaoJian.Find("Text_ClockDay")
             .GetComponent<Text>();
-        Text conditionClockInProgress = bar.Find("Text_ClockOver")
+        Text conditionClockInProgress = mTixianTiaoJian.Find("Text_ClockOver")
             .GetComponent<Text>();
-        Image conditionRedPackProgress = bar.Find("Fill")
+        Image conditionRedPackProgress = mTixianTiaoJian.Find("Fill")
             .GetComponent<Image>();
         Text conditionRedPackText = conditionRedPackProgress.transform.GetChild(0)
             .GetComponent<Text>();

@@ -66,8 +66,7 @@ public class GameManager : MonoBehaviourSingleton<GameManager>
     /// </summary>
     public int GetRandomNum()
     {
-        int _temp = Random.Range(1, mPower + 1);
-        return (int)Mathf.Pow(2, _temp);
+        return (int)Mathf.Pow(2, Random.Range(1, mPower + 1));
     }
 
     public float GetMoney()
@@ -100,8 +99,7 @@ public class GameManager : MonoBehaviourSingleton<GameManager>
         gameState = GameState.Complete;
         mCompleteCol.SetActive(true);
         SheepManager.SetSheepStateEnd();
-        Coroutine _aniCor = StartCoroutine(PlayCompleteAni(_sheep));
-        yield return _aniCor;
+        yield return StartCoroutine(PlayCompleteAni(_sheep));
         mShavingColor = _sheep.color;
         _sheep.Recycle();
         // With WhitePack 1 the reward screen is skipped and the level advances directly.

@@ -49,10 +49,9 @@ public class LucyDrawUI : BaseSingletonUI<LucyDrawUI>
         if (mData.kaiJiangTime == "-1") mData.kaiJiangTime = DateTime.Now.Ticks.ToString();
         else
         {
-            long _temp = long.Parse(mData.kaiJiangTime);
             // A round lasts drawTime hours; once it has passed, a new round starts and all
             // counters reset.
-            if (new TimeSpan(DateTime.Now.Ticks - _temp).TotalHours >= (int)ConfigData.Config.gameConfig.drawTime)
+            if (new TimeSpan(DateTime.Now.Ticks - long.Parse(mData.kaiJiangTime)).TotalHours >= (int)ConfigData.Config.gameConfig.drawTime)
             {
                 mData.kaiJiangTime = DateTime.Now.Ticks.ToString();
                 mData.watchCount = new List<int>(new int[4]);

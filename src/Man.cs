@@ -129,8 +129,7 @@ public class Man : MonoBehaviourSingleton<Man>
         Material _readyMat = mReadySheep.GetComponent<Renderer>().materials[0];
         // Index 0 holds the body colour and index 2 the text colour.
         object[] _arg = SheepManager.GetNumColor_Scale(mCurNum);
-        Color _color = (Color)_arg[0];
-        _readyMat.SetColor("_Color", _color);
+        _readyMat.SetColor("_Color", (Color)_arg[0]);
         mNum.color = (Color)_arg[2];
     }
 

@@ -63,8 +63,7 @@ public class SheepManager : Singleton<SheepManager>
     {
          
 
-        var allSheeps = instance.mSheepInScene;
-        foreach(Transform trans in allSheeps)
+        foreach(Transform trans in instance.mSheepInScene)
         {
             var sheep = trans.GetComponent<Sheep>();
             if (_isEnd)

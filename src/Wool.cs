@@ -88,7 +88,7 @@ public class Wool : MonoBehaviour
 
     void HitVertex()
     {
-        RaycastHit hit = new RaycastHit();
+        RaycastHit hit;
         // Raycasts from Input.mousePosition, which Unity fills from the first touch on mobile.
         if (Physics.Raycast(mCam.ScreenPointToRay(Input.mousePosition), out hit, Mathf.Infinity))
         {
